@@ -25,9 +25,9 @@ namespace Dorrenia
 
         private IContainer components;
 
-        private String FW_remoteUrl = "https://firmware.example/panda_firmware";
+        private String FW_remoteUrl = Environment.GetEnvironmentVariable("FW_REMOTE_URL") ?? "https://firmware.example/panda_firmware";
         private String FW_filename = "DORRENIA_Panda.bin";
-        private String FW_reset_remoteUrl = "https://firmware.example/headphones/panda/d0/DORRENIA_Panda_v1.0.0.90.bin";
+        private String FW_reset_remoteUrl = Environment.GetEnvironmentVariable("FW_RESET_REMOTE_URL") ?? "https://firmware.example/headphones/panda/d0/DORRENIA_Panda_v1.0.0.90.bin";
 
 		private String FW_verion = "V00000";
 		private Process process = new System.Diagnostics.Process();
