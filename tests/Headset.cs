@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dorrenia;
+
+namespace Dorrenia.Tests
+{
+	// Runs MainForm as Program.Main does, in a working directory of its own, with the stand-in
+	// headset listed in pnp_devices.txt and the firmware addresses pointed at this machine.
+	public class Headset : IDisposable
+	{
+		public const string Device = @"USB\VID_0A12&PID_4007\";
+		public readonly string WorkDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		private readonly string oldDir = Environment.CurrentDirectory;
+		public MainForm Form;
+
+		public Headset(string serverUrl = null)
+		{
+			Directory.CreateDirectory(WorkDir);
+			Environment.CurrentDirectory = WorkDir;
+			string url = serverUrl ?? "http://127.0.0.1:" + FreePort();
+			Environment.SetEnvironmentVariable("FW_REMOTE_URL", url + "/panda_firmware");
+			Environment.SetEnvironmentVariable("FW_RESET_REMOTE_URL", url + "/headphones/panda/d0/DORRENIA_Panda_v1.0.0.90.bin");
+			Form = new MainForm();
+			Form.Show();
+			Until(() => Get<System.Windows.Forms.Timer>("connect_timer").Enabled);
+		}
+
+		public static int FreePort()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		public void Plug(string version)
+		{
+			File.WriteAllText("pnp_devices.txt", @"ROOT\HTREE\ROOT\0" + "\n" + (version == null ? "" : Device + version + "\n"));
+		}
+
+		public void Tick()
+		{
+			Call("connect_timer_Tick", Form, EventArgs.Empty);
+		}
+
+		public T Get<T>(string field)
+		{
+			return (T)typeof(MainForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+		}
+
+		public object Call(string method, params object[] args)
+		{
+			return typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
+		}
+
+		public bool Shows(string panel)
+		{
+			return Get<Control>(panel).Visible;
+		}
+
+		// pumps the window's messages, so that its timer ticks, until the condition holds
+		public static void Until(Func<bool> condition, int seconds = 20)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (!condition())
+			{
+				if (DateTime.Now > end)
+					throw new TimeoutException();
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		public void Dispose()
+		{
+			Form.Close();
+			Form.Dispose();
+			Environment.CurrentDirectory = oldDir;
+		}
+	}
+}
