@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -28,6 +29,30 @@ namespace Dorrenia.Tests
 			Form = new MainForm();
 			Form.Show();
 			Until(() => Get<System.Windows.Forms.Timer>("connect_timer").Enabled);
+		}
+
+		public static readonly string Stubs = FindStubs(AppDomain.CurrentDomain.BaseDirectory);
+		private static string server;
+
+		private static string FindStubs(string dir)
+		{
+			return Directory.Exists(Path.Combine(dir, "stubs")) ? Path.Combine(dir, "stubs") : FindStubs(Path.GetDirectoryName(dir.TrimEnd('/')));
+		}
+
+		// the firmware-server stand-in serving stubs/firmware, started once for all tests
+		public static string Server()
+		{
+			if (server == null)
+			{
+				int port = FreePort();
+				Process python = Process.Start(new ProcessStartInfo("python3", Path.Combine(Stubs, "firmware_server.py") + " " + port) { UseShellExecute = false });
+				EventHandler stop = (s, e) => { if (!python.HasExited) python.Kill(); };
+				AppDomain.CurrentDomain.DomainUnload += stop;
+				AppDomain.CurrentDomain.ProcessExit += stop;
+				Until(() => { try { new TcpClient("127.0.0.1", port).Close(); return true; } catch (SocketException) { return false; } });
+				server = "http://127.0.0.1:" + port;
+			}
+			return server;
 		}
 
 		public static int FreePort()

@@ -35,5 +35,33 @@ namespace Dorrenia.Tests
 				Assert.False(h.Shows("update_panel"));
 			}
 		}
+	
+		[Fact]
+		public void OlderFirmwareThanTheServersOffersTheUpdate()
+		{
+			using (Headset h = new Headset(Headset.Server()))
+			{
+				h.Plug("10090");
+				h.Tick();
+				Assert.True(h.Shows("update_panel"));
+				Assert.True(h.Shows("update_available"));
+				Assert.False(h.Shows("update_uptodate"));
+				Assert.True(h.Get<Button>("bt_update").Enabled);
+			}
+		}
+
+		[Fact]
+		public void TheServersFirmwareIsUpToDate()
+		{
+			using (Headset h = new Headset(Headset.Server()))
+			{
+				h.Plug("10091");
+				h.Tick();
+				Assert.True(h.Shows("update_uptodate"));
+				Assert.False(h.Shows("update_available"));
+				Assert.False(h.Get<Button>("bt_update").Enabled);
+				Assert.True(h.Get<Button>("bt_reset").Enabled);
+			}
+		}
 	}
 }
