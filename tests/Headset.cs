@@ -45,7 +45,8 @@ namespace Dorrenia.Tests
 			if (server == null)
 			{
 				int port = FreePort();
-				Process python = Process.Start(new ProcessStartInfo("python3", Path.Combine(Stubs, "firmware_server.py") + " " + port) { UseShellExecute = false });
+				Process python = Process.Start(new ProcessStartInfo("python3", Path.Combine(Stubs, "firmware_server.py") + " " + port) { UseShellExecute = false, RedirectStandardError = true });
+				python.BeginErrorReadLine();
 				EventHandler stop = (s, e) => { if (!python.HasExited) python.Kill(); };
 				AppDomain.CurrentDomain.DomainUnload += stop;
 				AppDomain.CurrentDomain.ProcessExit += stop;
@@ -67,6 +68,43 @@ namespace Dorrenia.Tests
 		public void Plug(string version)
 		{
 			File.WriteAllText("pnp_devices.txt", @"ROOT\HTREE\ROOT\0" + "\n" + (version == null ? "" : Device + version + "\n"));
+		}
+
+		// the flasher stand-in from stubs/, or a script of the test's own, as upgrade.bat in the working directory
+		public void Flasher(string script = null)
+		{
+			if (script == null)
+				File.Copy(Path.Combine(Stubs, "upgrade.bat"), "upgrade.bat");
+			else
+				File.WriteAllText("upgrade.bat", "#!/bin/sh\n" + script);
+			Process.Start("chmod", "+x upgrade.bat").WaitForExit();
+		}
+
+		public void Click(string button)
+		{
+			Call(button + "_Click", Form, EventArgs.Empty);
+		}
+
+		// answers the next message box with the given button; returns what it said, once answered
+		public Func<string> Answer(DialogResult answer)
+		{
+			string text = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form box in Application.OpenForms)
+				{
+					if (box != Form)
+					{
+						timer.Stop();
+						text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+						box.DialogResult = answer;
+						break;
+					}
+				}
+			};
+			timer.Start();
+			return () => text;
 		}
 
 		public void Tick()
