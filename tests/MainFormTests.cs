@@ -189,7 +189,8 @@ namespace Dorrenia.Tests
 				h.Click("bt_update");
 				Headset.Until(() => File.Exists("pid") && File.ReadAllText("pid").Trim().Length > 0);
 				int pid = int.Parse(File.ReadAllText("pid").Trim());
-				h.Form.Close();
+				h.Click("bt_cancel");
+				Assert.True(h.Form.IsDisposed);
 				Headset.Until(() => !File.Exists("/proc/" + pid + "/cmdline") || File.ReadAllText("/proc/" + pid + "/cmdline") == "", 5);
 			}
 		}
