@@ -50,7 +50,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 				return;
 
 			float outer = Math.Min(ClientSize.Width, ClientSize.Height) / 2f - 1;
-			float ring = series.ChartType == SeriesChartType.Doughnut ? outer * series.CustomProperty("DoughnutRadius", 60) / 100f : outer;
+			float ring = outer * series.CustomProperty("DoughnutRadius", 60) / 100f;
 			float radius = outer - ring / 2f;
 			RectangleF circle = new RectangleF(ClientSize.Width / 2f - radius, ClientSize.Height / 2f - radius, 2 * radius, 2 * radius);
 			float angle = series.CustomProperty("PieStartAngle", 0);

@@ -37,7 +37,7 @@ namespace Dorrenia.Tests
 				Assert.False(h.Shows("update_panel"));
 			}
 		}
-	
+
 		[Fact]
 		public void OlderFirmwareThanTheServersOffersTheUpdate()
 		{
@@ -65,7 +65,7 @@ namespace Dorrenia.Tests
 				Assert.True(h.Get<Button>("bt_reset").Enabled);
 			}
 		}
-	
+
 		[Fact]
 		public void UpdateFlashesTheNewestFirmwareAndFinishes()
 		{
