@@ -184,9 +184,8 @@ namespace Dorrenia
                     this.ShowPanel(1);
                     return;
                 }
-				if (this.error_code == 1)
+				if (Interlocked.CompareExchange(ref error_code, 0, 1) == 1)
 				{
-					error_code = 0;
 					img_download.Visible = false;
                     img_update.Visible = true;
 					lb_rebooting.Visible = false;
@@ -409,9 +408,11 @@ namespace Dorrenia
 		{
 			try
 			{
-				WebClient httpFile = new WebClient();
-                String download_file = isReset?this.FW_reset_remoteUrl: this.FW_remoteUrl;
-                httpFile.DownloadFile(download_file, this.FW_filename);
+				using (WebClient httpFile = new WebClient())
+				{
+					String download_file = isReset?this.FW_reset_remoteUrl: this.FW_remoteUrl;
+					httpFile.DownloadFile(download_file, this.FW_filename);
+				}
                 if (System.IO.File.Exists(this.FW_filename))
 				{
 					return true;
@@ -494,7 +495,7 @@ namespace Dorrenia
 				process.StartInfo.CreateNoWindow = true;
 				process.StartInfo.RedirectStandardInput = true;
 				process.StartInfo.RedirectStandardOutput = true;
-				process.StartInfo.RedirectStandardError = true;
+				process.StartInfo.RedirectStandardError = false;
 				process.StartInfo.FileName = "upgrade.bat";
 				process.Start();
 				process.StandardInput.WriteLine("Y");
@@ -502,7 +503,7 @@ namespace Dorrenia
 
 				StreamReader SOUT = process.StandardOutput;
 				String line = SOUT.ReadLine();
-				while (!SOUT.EndOfStream)
+				while (line != null)
 				{
 					if (!string.IsNullOrEmpty(line))
 					{
@@ -516,7 +517,7 @@ namespace Dorrenia
 							String r = msg.Substring(start, end);
 							if (isNumber(r))
 							{
-								int p = int.Parse(Math.Round(double.Parse(r)).ToString());
+								int p = int.Parse(Math.Round(double.Parse(r, System.Globalization.CultureInfo.InvariantCulture)).ToString());
 								if (p <= 0)
 									p = 1;
 								this.cur_proc_percent = p;
@@ -608,7 +609,7 @@ namespace Dorrenia
 		{
 			try
 			{
-				Double.Parse(objType);
+				Double.Parse(objType, System.Globalization.CultureInfo.InvariantCulture);
 				return true;
 			}
 			catch (Exception ex) //catch exception

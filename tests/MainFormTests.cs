@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -86,6 +87,24 @@ namespace Dorrenia.Tests
 				Assert.Contains("rebooting", seen);
 				Assert.Equal(File.ReadAllBytes(Path.Combine(Headset.Stubs, "firmware", "DORRENIA_Panda_v1.0.0.91.bin")), File.ReadAllBytes("DORRENIA_Panda.bin"));
 			}
+			// a fractional percent where the decimal separator is a comma
+			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				using (Headset h = new Headset(Headset.Server()))
+				{
+					h.Flasher("read answer\necho '40.4% completed'\nexec sleep 30\n");
+					h.Plug("10090");
+					h.Tick();
+					h.Click("bt_update");
+					Headset.Until(() => h.Get<Label>("lbPercent").Text == "40%", 5);
+					Assert.False(h.Shows("lb_rebooting"));
+				}
+			}
+			finally
+			{
+				CultureInfo.DefaultThreadCurrentCulture = null;
+			}
 		}
 
 		[Fact]
@@ -137,6 +156,14 @@ namespace Dorrenia.Tests
 				h.Plug("10090");
 				h.Tick();
 				h.Plug(null);
+				UpdateFails(h, "bt_update", "Error:Device is not responding (reset the device and retry).");
+			}
+			// the flasher's error as its last line before it exits
+			using (Headset h = new Headset(Headset.Server()))
+			{
+				h.Flasher("read answer\necho 'Error running upgradebin command: Device is not responding (reset the device and retry)'\n");
+				h.Plug("10090");
+				h.Tick();
 				UpdateFails(h, "bt_update", "Error:Device is not responding (reset the device and retry).");
 			}
 		}
