@@ -29,7 +29,7 @@ namespace Dorrenia
         private String FW_filename = "DORRENIA_Panda.bin";
         private String FW_reset_remoteUrl = Environment.GetEnvironmentVariable("FW_RESET_REMOTE_URL") ?? "https://firmware.example/headphones/panda/d0/DORRENIA_Panda_v1.0.0.90.bin";
 
-		private String FW_verion = "V00000";
+		private String FW_version = "V00000";
 		private Process process = new System.Diagnostics.Process();
 
 		public MainForm()
@@ -54,7 +54,7 @@ namespace Dorrenia
 			proc_panel.Location = new Point(0, 109);
 			finish_panel.Location = new Point(0, 109);
 
-			lb_curverion.Text = "";
+			lb_curversion.Text = "";
 		}
 
 		private void MainForm_Shown(object sender, EventArgs e)
@@ -230,8 +230,8 @@ namespace Dorrenia
                             String v= pnp.PNPDeviceID.Substring(pnp.PNPDeviceID.LastIndexOf("\\") + 1).Trim();
                             if(v != null && v.Length >0)
                             {
-                                FW_verion = v;
-                                lb_curverion.Text = "Current Version:" + FW_verion;
+                                FW_version = v;
+                                lb_curversion.Text = "Current Version:" + FW_version;
                             }
                         }
                         catch (Exception ex)
@@ -263,7 +263,7 @@ namespace Dorrenia
                     this.ShowPanel(1);
 				}
 			}
-			if (FW_verion == "10090")
+			if (FW_version == "10090")
 				this.bt_reset.Enabled = false;
 			else
 				this.bt_reset.Enabled = true;
@@ -281,8 +281,8 @@ namespace Dorrenia
 			if (fileversion != null && fileversion.Trim().Length > 0)
 			{
 				Console.WriteLine("fileversion:" + fileversion);
-				Console.WriteLine("FW_verion:" + FW_verion);
-				if (fileversion == FW_verion)
+				Console.WriteLine("FW_version:" + FW_version);
+				if (fileversion == FW_version)
 				{
 					this.bt_update.Enabled = false;
 					this.update_available.Visible = false;
@@ -311,8 +311,8 @@ namespace Dorrenia
 			if (fileversion != null && fileversion.Trim().Length > 0)
 			{
 				Console.WriteLine("fileversion:" + fileversion);
-				Console.WriteLine("FW_verion:" + FW_verion);
-                if (fileversion == FW_verion)
+				Console.WriteLine("FW_version:" + FW_version);
+                if (fileversion == FW_version)
 				{
 					this.bt_update.Enabled = false;
 					this.update_available.Visible = false;
@@ -354,17 +354,17 @@ namespace Dorrenia
 		private void DrawPieChart(int value)
 		{
 			int first = 0;
-			int secend = 100;
+			int second = 100;
 
 			if (value >= 0 && value <= 100)
 			{
 				first = value;
-				secend = 100 - value;
+				second = 100 - value;
 			}
 			this.lbPercent.Text = first + "%";
 
 			this.chart1.Series[0].Points[0].YValues = new double[] { first };
-			this.chart1.Series[0].Points[1].YValues = new double[] { secend };
+			this.chart1.Series[0].Points[1].YValues = new double[] { second };
 		}
 
 
@@ -718,7 +718,7 @@ namespace Dorrenia
 		private PictureBox img_download;
 		private PictureBox pictureBox5;
 		private PictureBox img_update;
-		private Label lb_curverion;
+		private Label lb_curversion;
 		private PictureBox update_uptodate;
 		private PictureBox update_update;
 		private Label lb_rebooting;
@@ -779,7 +779,7 @@ namespace Dorrenia
 
 			this.update_uptodate = new System.Windows.Forms.PictureBox();
 
-			this.lb_curverion = new System.Windows.Forms.Label();
+			this.lb_curversion = new System.Windows.Forms.Label();
 
 			this.update_available = new System.Windows.Forms.PictureBox();
 
@@ -1042,7 +1042,7 @@ namespace Dorrenia
 
 			this.update_panel.Controls.Add(this.update_uptodate);
 
-			this.update_panel.Controls.Add(this.lb_curverion);
+			this.update_panel.Controls.Add(this.lb_curversion);
 
 			this.update_panel.Controls.Add(this.update_available);
 
@@ -1127,22 +1127,22 @@ namespace Dorrenia
 
 			this.update_uptodate.TabStop = false;
 
-			// lb_curverion
+			// lb_curversion
 
-			this.lb_curverion.Cursor = System.Windows.Forms.Cursors.Arrow;
+			this.lb_curversion.Cursor = System.Windows.Forms.Cursors.Arrow;
 
-			this.lb_curverion.Font = new System.Drawing.Font("Helvetica CE 55 Roman", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.lb_curverion.ForeColor = System.Drawing.Color.Black;
+			this.lb_curversion.Font = new System.Drawing.Font("Helvetica CE 55 Roman", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.lb_curversion.ForeColor = System.Drawing.Color.Black;
 
-			this.lb_curverion.Location = new System.Drawing.Point(45, 171);
+			this.lb_curversion.Location = new System.Drawing.Point(45, 171);
 
-			this.lb_curverion.Name = "lb_curverion";
+			this.lb_curversion.Name = "lb_curversion";
 
-			this.lb_curverion.Size = new System.Drawing.Size(785, 33);
+			this.lb_curversion.Size = new System.Drawing.Size(785, 33);
 
-			this.lb_curverion.TabIndex = 11;
+			this.lb_curversion.TabIndex = 11;
 
-			this.lb_curverion.Text = "Current Version:1.0.0";
+			this.lb_curversion.Text = "Current Version:1.0.0";
 
 			// update_available
 

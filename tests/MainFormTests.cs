@@ -28,7 +28,7 @@ namespace Dorrenia.Tests
 				h.Tick();
 				Assert.True(h.Shows("update_panel"));
 				Assert.False(h.Shows("connect_panel"));
-				Assert.Equal("Current Version:10090", h.Get<Label>("lb_curverion").Text);
+				Assert.Equal("Current Version:10090", h.Get<Label>("lb_curversion").Text);
 				Assert.False(h.Get<Button>("bt_reset").Enabled);
 				Assert.Equal("Error:Can not get firmware file at network.", h.Get<Label>("lb_errormsg").Text);
 
