@@ -507,14 +507,12 @@ namespace Dorrenia
 				{
 					if (!string.IsNullOrEmpty(line))
 					{
-						String msg = line;
-
-                        Console.WriteLine("=>" + msg);
-						if (msg.Contains("% completed"))
+                        Console.WriteLine("=>" + line);
+						if (line.Contains("% completed"))
 						{
 							int start = 0;
-							int end = msg.IndexOf("%");
-							String r = msg.Substring(start, end);
+							int end = line.IndexOf("%");
+							String r = line.Substring(start, end);
 							if (isNumber(r))
 							{
 								int p = int.Parse(Math.Round(double.Parse(r, System.Globalization.CultureInfo.InvariantCulture)).ToString());
@@ -523,25 +521,23 @@ namespace Dorrenia
 								this.cur_proc_percent = p;
 							}
 						}
-						if (msg.Contains("upgradebin succeeded"))
+						if (line.Contains("upgradebin succeeded"))
 						{
 							this.cur_proc_percent = 100;
 						}
-						if (msg.Contains("reboot"))
+						if (line.Contains("reboot"))
 						{
-							{
-								//reboot
-								cur_proc_percent = 100;
-							}
+							//reboot
+							cur_proc_percent = 100;
 						}
-						if (msg.Contains("Error running upgradebin command: Device is not responding (reset the device and retry)"))
+						if (line.Contains("Error running upgradebin command: Device is not responding (reset the device and retry)"))
 						{
 							//device is not right  
 							error_code = -4;
 							closeProcess();
 							break;
 						}
-						if (msg.Contains("pause"))
+						if (line.Contains("pause"))
 						{
 							this.process.StandardInput.WriteLine("\n");
 							error_code = 0;
@@ -605,11 +601,11 @@ namespace Dorrenia
 			}
 		}
 
-		private bool isNumber(string objType)
+		private bool isNumber(string text)
 		{
 			try
 			{
-				Double.Parse(objType, System.Globalization.CultureInfo.InvariantCulture);
+				Double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 				return true;
 			}
 			catch (Exception ex) //catch exception
